@@ -64,7 +64,7 @@ public abstract class Game : IDisposable {
     /// <summary>Into the city with the car at the marker of mission n.</summary>
     protected void Enter(int n, params string[] saved) {
         Start(saved.Append("LastMissionplayed=" + (n - 1)).ToArray());
-        Run("tap MainMenu_to_VehicleSelec", "tap Play", "wait 0.1");
+        Run("tap MainMenu_to_VehicleSelec", "wait 1", "tap Play", "wait 0.1");
     }
 
     /// <summary>Mission n started from its marker: briefing, Go.</summary>

@@ -30,7 +30,7 @@ public static class Commands {
                 Run(line);
             }
             catch (Exception e) {
-                Console.WriteLine("error: " + e);
+                Console.WriteLine("error: " + e.Message);
             }
         }
     }

@@ -193,6 +193,22 @@ public static class Scenes {
         public GameObject distance, maxDistance, bar, instruction, counter, lights;
     }
 
+    /// <summary>A car of the city, its controller and AI off until a mission starts them.</summary>
+    static GameObject Driver(GameObject car) {
+        car.AddComponent<RCC_CarControllerV3>().enabled = false;
+        car.AddComponent<RCC_AICarController>().enabled = false;
+        return car;
+    }
+
+    /// <summary>A checkpoint or ball: the arrow's target, picked up by driving into it.</summary>
+    static GameObject Checkpoint(GameObject point, float size) {
+        point.tag = Target;
+        point.AddComponent<checkPoint_course>();
+        point.AddComponent<MeshRenderer>();
+        Box(point, size, 4, size);
+        return point;
+    }
+
     static GameObject Car(string name) {
         var car = O(name);
         car.AddComponent<RCC_CarControllerV3>();
@@ -225,8 +241,7 @@ public static class Scenes {
         GameObject Opponent(string name, bool car, int children = 0) {
             var opponent = Part(name, 25);
             if (car) {
-                opponent.AddComponent<RCC_CarControllerV3>().enabled = false;
-                opponent.AddComponent<RCC_AICarController>().enabled = false;
+                Driver(opponent);
             }
             else {
                 opponent.AddComponent<SWS.splineMove>().enabled = false;
@@ -257,14 +272,7 @@ public static class Scenes {
                 var h = env.AddComponent<Handle_checkPoint>();
                 h.CP_counter = ui.counter;
                 h.ins_text = ui.instruction;
-                h.CheckPoints = Enumerable.Range(1, 10).Select(k => {
-                    var point = Part("checkpoint " + k, 10 + 15 * k, k % 2 == 0 ? 8 : -8);
-                    point.tag = Target;
-                    point.AddComponent<checkPoint_course>();
-                    point.AddComponent<MeshRenderer>();
-                    Box(point, 6, 4, 6);
-                    return point;
-                }).ToArray();
+                h.CheckPoints = Enumerable.Range(1, 10).Select(k => Checkpoint(Part("checkpoint " + k, 10 + 15 * k, k % 2 == 0 ? 8 : -8), 6)).ToArray();
                 Finish("finish", 200);
                 break;
             case 3: case 4: case 11: case 10: case 13: case 14:
@@ -275,9 +283,7 @@ public static class Scenes {
                 break;
             case 5:
                 Calculator("start", 20).RaceCars = new[] { -8, 8, 16 }.Select((side, i) => {
-                    var rival = Part("rival " + (i + 1), 25, side);
-                    rival.AddComponent<RCC_CarControllerV3>().enabled = false;
-                    rival.AddComponent<RCC_AICarController>().enabled = false;
+                    var rival = Driver(Part("rival " + (i + 1), 25, side));
                     rival.AddComponent<Rigidbody>();
                     Box(rival, 2, 1.5f, 4);
                     return rival;
@@ -291,11 +297,7 @@ public static class Scenes {
                 break;
             case 16:
                 var balls = env.AddComponent<Balls_creatrot>();
-                balls.Ball = Engine.Prefab(O("ball"));
-                balls.Ball.tag = Target;
-                balls.Ball.AddComponent<checkPoint_course>();
-                balls.Ball.AddComponent<MeshRenderer>();
-                Box(balls.Ball, 4, 4, 4);
+                balls.Ball = Checkpoint(Engine.Prefab(O("ball")), 4);
                 balls.points = Enumerable.Range(1, 5).Select(k => Part("point " + k, 20 * k, k % 2 == 0 ? 8 : -8).transform).ToArray();
                 balls.Pickup_Clip = new AudioClip("pickup");
                 break;

@@ -266,6 +266,10 @@ public class Distance_calculator : MonoBehaviour
         if (Mission_no == 3 || Mission_no == 11 || Mission_no == 13)
         {
             opponent.GetComponent<SWS.splineMove>().enabled = false;
+            if (Mission_no == 13 && RoadLights != null)
+            {
+                RoadLights.SetActive(true);
+            }
         }
         else if (Mission_no == 4)
         {
@@ -287,7 +291,10 @@ public class Distance_calculator : MonoBehaviour
         }
         else if(Mission_no == 6 || Mission_no == 10 || Mission_no == 20)
         {
-            RoadLights.SetActive(true);
+            if (RoadLights != null)
+            {
+                RoadLights.SetActive(true);
+            }
             if(Bar != null) 
             { 
             if(Bar.activeSelf)
@@ -300,7 +307,10 @@ public class Distance_calculator : MonoBehaviour
         {
             opponent.GetComponent<RCC_CarControllerV3>().enabled = false;
             opponent.GetComponent<RCC_AICarController>().enabled = false;
-            RoadLights.SetActive(true);
+            if (RoadLights != null)
+            {
+                RoadLights.SetActive(true);
+            }
         }
         if(max_dist_text != null)
         {
@@ -390,9 +400,9 @@ public class Distance_calculator : MonoBehaviour
                 if (!ins_Text.activeSelf)
                 {
                     ins_Text.SetActive(true);
+                }
                 ins_Text.transform.GetChild(0).GetComponent<TextFxUGUI>().SetText("Now go to safe place ");
                 ins_Text.transform.GetChild(0).GetComponent<TextFxUGUI>().AnimationManager.PlayAnimation(0, 0);
-            }
             EndPoint.SetActive(true);
             Canvas_Handler.activeArrow();
 

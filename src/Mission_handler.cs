@@ -56,16 +56,13 @@ public class Mission_handler : MonoBehaviour {
     }
     void Stars_Got() {
         if (mission_no == 1 || mission_no == 7||mission_no==9|| mission_no == 14 || mission_no == 17 || mission_no == 18 || mission_no == 19) {
-            // A countdown of exactly 15 matches none of these branches, so stars keeps its
-            // previous value, which is 0 on the first completion. The same gap exists at exactly 5
-            // for mission 12.
             if (timer.CountDown > 20) {
                 stars = 3;
             }
             else if (timer.CountDown > 15) {
                 stars = 2;
             }
-            else if (timer.CountDown < 15) {
+            else {
                 stars = 1;
             }
         }
@@ -133,7 +130,7 @@ public class Mission_handler : MonoBehaviour {
             else if (timer.CountDown > 5) {
                 stars = 2;
             }
-            else if (timer.CountDown < 5) {
+            else {
                 stars = 1;
             }
         }

@@ -141,7 +141,7 @@ public class canvas_handler : MonoBehaviour {
 		}
 		if (PlayerPrefs.GetInt ("Stop Popup", 0) == 0) {
 			Rate_us_popup ();
-		}else if(PlayerPrefs.GetInt ("Stop Popup", 0) == 1 && PlayerPrefs.GetInt ("LastMissionplayed", 0) == 19){
+		}else if(PlayerPrefs.GetInt ("Stop Popup", 0) == 1 && mission_no == 19){
 			Rate_us_popup_panel.transform.GetChild (1).transform.GetChild (1).gameObject.SetActive (false);
 			Rate_us_popup_yes();
 		}

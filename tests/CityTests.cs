@@ -138,8 +138,8 @@ public class CityTests : Game {
         Run("drive finish", "wait 1", "tap Rate_us_popup_NoThanks");
         Assert.Equal("1", Saved("Stop Popup"));
         Assert.False(Shown("Rate us"));
-        Begin(19, "Stop Popup=1");
-        Run("drive finish", "wait 1");
+        Begin(20, "Stop Popup=1");
+        Run("drive police stop", "wait 2.1", "move 0 0 0 police", "wait 0.1", "drive EndPoint", "wait 1");
         Assert.True(Shown("Rate us/Rate"));
         Assert.False(Shown("Rate us/Rate/close_Rate_us_popup"));
         Run("tap RateUs");

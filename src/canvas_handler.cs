@@ -22,7 +22,6 @@ public class canvas_handler : MonoBehaviour {
 	public GameObject mission_Assign_panel;
 	public GameObject Rate_us_popup_panel;
 	public GameObject FuelEndPanel;
-	int temp, temp2;
 	int mission_no;
 
 
@@ -45,12 +44,11 @@ public class canvas_handler : MonoBehaviour {
 	public string[] Mission_description_string;
 	GameObject respawningPoint;
 	void Awake(){
-		temp = PlayerPrefs.GetInt ("PlayerNo",0);
 		// The spawn point sits 1 unit above and 10 behind the marker of the last saved mission, so
 		// LastMissionplayed must stay a valid index into M_Assign_obj.
 		position_to_creat.position = M_Assign_obj [PlayerPrefs.GetInt ("LastMissionplayed", 0)].transform.position+new Vector3(0f,1f,-10f);
 		// PlayerNo indexes Player_to_creat, so it must stay below the length of that array.
-		Player = Instantiate (Player_to_creat [temp], position_to_creat.position, Quaternion.identity)as GameObject;
+		Player = Instantiate (Player_to_creat [PlayerPrefs.GetInt ("PlayerNo",0)], position_to_creat.position, Quaternion.identity);
 		Player.transform.LookAt (M_Assign_obj [PlayerPrefs.GetInt ("LastMissionplayed", 0)].transform.position);
 		Time.timeScale = 1.0f;
 		AdmobManager.instance.DestroyBannerAd ();
@@ -352,11 +350,11 @@ public class canvas_handler : MonoBehaviour {
 	void ChangePos(){
 		// Dist[0] doubles as the running minimum. It is overwritten on the first pass with the
 		// distance to marker 0, so each call starts fresh, and ties favour the later marker.
-		for (temp2 = 0; temp2 <= 19; temp2++) {
-			Dist [temp2] = Vector3.Distance (Player.transform.position, M_Assign_obj [temp2].transform.position);
-			if (Dist [temp2] <= Dist [0]) {
-				Dist [0] = Dist [temp2];
-				respawningPoint = M_Assign_obj [temp2];
+		for (int i = 0; i < Dist.Length; i++) {
+			Dist [i] = Vector3.Distance (Player.transform.position, M_Assign_obj [i].transform.position);
+			if (Dist [i] <= Dist [0]) {
+				Dist [0] = Dist [i];
+				respawningPoint = M_Assign_obj [i];
 			}
 		}
 		// Places the car 10 units behind the nearest marker and faces it toward that marker.

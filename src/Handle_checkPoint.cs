@@ -9,8 +9,8 @@ public class Handle_checkPoint : MonoBehaviour
 {
 
     public GameObject[] CheckPoints;
-    private int temp;
-    private canvas_handler cs;
+    private int checkPoint_no;
+    private canvas_handler Canvas_Handler;
 
     public GameObject CP_counter;
     public GameObject ins_text;
@@ -48,7 +48,7 @@ public class Handle_checkPoint : MonoBehaviour
 
         // The crossing count is static and shared, so every enable restarts it at zero.
         checkPoint_course.checkPointCrossed = 0;
-        temp = 0;
+        checkPoint_no = 0;
         CP_counter.SetActive(true);
         CP_counter.transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text = "00";
         CP_counter.transform.GetChild(1).GetComponent<UnityEngine.UI.Text>().text = "CheckPoint: ";
@@ -57,18 +57,18 @@ public class Handle_checkPoint : MonoBehaviour
 
     void Start()
     {
-        cs = FindObjectOfType<canvas_handler>();
+        Canvas_Handler = FindObjectOfType<canvas_handler>();
     }
 
     public void Active_next()
     {
         // At index 9, the last checkpoint is only hidden and the arrow is not retargeted.
-        CheckPoints[temp].SetActive(false);
-        if (temp < 9)
+        CheckPoints[checkPoint_no].SetActive(false);
+        if (checkPoint_no < 9)
         {
-            temp++;
-            CheckPoints[temp].SetActive(true);
-            cs.Find_Arrow_target();
+            checkPoint_no++;
+            CheckPoints[checkPoint_no].SetActive(true);
+            Canvas_Handler.Find_Arrow_target();
         }
 
     }
@@ -104,7 +104,7 @@ public class Handle_checkPoint : MonoBehaviour
             ins_text.SetActive(true);
             ins_text.transform.GetChild(0).GetComponent<TextFxUGUI>().SetText("Now reach the destination. ");
             ins_text.transform.GetChild(0).GetComponent<TextFxUGUI>().AnimationManager.PlayAnimation(1f, 0);
-            cs.activeArrow();           
+            Canvas_Handler.activeArrow();           
         }
     } 
  

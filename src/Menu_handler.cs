@@ -4,12 +4,12 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Menu controller for vehicle selection, purchase, sound toggle and background loading of the
-/// gameplay scene. temp is the index of the vehicle currently shown and is kept in the range 0 to
-/// Player.Length - 1.
+/// gameplay scene. vehicle_no is the index of the vehicle currently shown and is kept in the range
+/// 0 to Player.Length - 1.
 /// </summary>
 public class Menu_handler : MonoBehaviour {
     public GameObject[] Player;
-    int temp;
+    int vehicle_no;
     public GameObject loading_Bar, vehicle_selection_panel, play_btn, lock_btn, not_enough_cash, Quit_Panel,Camera_obj,Sound_on,Sound_off;
     public GameObject Main_menupanel, ins_text, Loading_Start;
     public Text Price_text, cash_text;
@@ -26,14 +26,14 @@ public class Menu_handler : MonoBehaviour {
     void Start() {
         // The saved index is used without a bounds check, so Player must have more entries than
         // any value ever saved under "PlayerNo".
-        temp = PlayerPrefs.GetInt("PlayerNo", 0);
-        Player[temp].SetActive(true);
+        vehicle_no = PlayerPrefs.GetInt("PlayerNo", 0);
+        Player[vehicle_no].SetActive(true);
        
         loading_Bar.SetActive(false);
         Time.timeScale = 1;
         // Writes "Locked" under a key made of the index digits alone, such as "0"; nothing in this
         // class reads that key back.
-        PlayerPrefs.SetString(temp.ToString(), "Locked");
+        PlayerPrefs.SetString(vehicle_no.ToString(), "Locked");
         // Cash defaults to 100 wherever it is read here, so a fresh install starts with 100.
         cash_text.text = "Cash: " + PlayerPrefs.GetInt("Cash", 100);
         not_enough_cash.SetActive(false);
@@ -122,14 +122,14 @@ public class Menu_handler : MonoBehaviour {
     /// </summary>
     public void Next() {
         Camera_obj.GetComponent<AudioSource>().PlayOneShot(Click, 1);
-        Player [temp].SetActive(false);
-        if (temp < Player.Length - 1) {
-            temp++;
+        Player [vehicle_no].SetActive(false);
+        if (vehicle_no < Player.Length - 1) {
+            vehicle_no++;
         }
         else {
-            temp = 0;
+            vehicle_no = 0;
         }
-        Player [temp].SetActive(true);
+        Player [vehicle_no].SetActive(true);
         Vehicle_locking_Status();
     }
 
@@ -138,14 +138,14 @@ public class Menu_handler : MonoBehaviour {
     /// </summary>
     public void Previous() {
         Camera_obj.GetComponent<AudioSource>().PlayOneShot(Click, 1);
-        Player [temp].SetActive(false);
-        if (temp > 0) {
-            temp--;
+        Player [vehicle_no].SetActive(false);
+        if (vehicle_no > 0) {
+            vehicle_no--;
         }
         else {
-            temp = Player.Length - 1;
+            vehicle_no = Player.Length - 1;
         }
-        Player [temp].SetActive(true);
+        Player [vehicle_no].SetActive(true);
         Vehicle_locking_Status();
     }
     /// <summary>
@@ -154,7 +154,7 @@ public class Menu_handler : MonoBehaviour {
     /// </summary>
     public void Play() {
         Camera_obj.GetComponent<AudioSource>().PlayOneShot(Click, 1);
-        PlayerPrefs.SetInt("PlayerNo",temp);
+        PlayerPrefs.SetInt("PlayerNo",vehicle_no);
         vehicle_selection_panel.SetActive(false);
         loading_Bar.SetActive(true);
         ins_text.SetActive(true);
@@ -170,7 +170,7 @@ public class Menu_handler : MonoBehaviour {
     /// </summary>
     void Vehicle_locking_Status() {
         lock_btn.SetActive(false);
-        switch (temp) {
+        switch (vehicle_no) {
             case 0:
             lock_btn.SetActive(false);
             play_btn.SetActive(true);
@@ -343,7 +343,7 @@ public class Menu_handler : MonoBehaviour {
     /// </summary>
     public void Purchase_vehical() {
         Camera_obj.GetComponent<AudioSource>().PlayOneShot(Click, 1);
-        switch (temp) {
+        switch (vehicle_no) {
             case 1:
             if (PlayerPrefs.GetInt("Cash", 100) >= 500) {
                 lock_btn.SetActive(false);

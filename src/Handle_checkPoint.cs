@@ -19,7 +19,7 @@ public class Handle_checkPoint : MonoBehaviour
         // Missions 2 and 15 reveal one checkpoint at a time; the others show all ten. Mission 2 is
         // matched on this object's name, mission 15 on the root's. CheckPoints needs at least ten
         // entries.
-        if (transform.name == "mission 2 environment" || transform.root.transform.name == "mission 15 environment")
+        if (transform.name == "mission 2 environment" || transform.root.name == "mission 15 environment")
         {
             CheckPoints[0].SetActive(true);
             CheckPoints[1].SetActive(false);

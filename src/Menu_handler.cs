@@ -158,8 +158,8 @@ public class Menu_handler : MonoBehaviour {
         vehicle_selection_panel.SetActive(false);
         loading_Bar.SetActive(true);
         ins_text.SetActive(true);
-        ins_text.transform.GetComponent<TextFx.TextFxUGUI>().SetText("Check minimap to find the missions and win cash to buy new vehicles.");
-        ins_text.transform.GetComponent<TextFx.TextFxUGUI>().AnimationManager.PlayAnimation(0f, 0);
+        ins_text.GetComponent<TextFx.TextFxUGUI>().SetText("Check minimap to find the missions and win cash to buy new vehicles.");
+        ins_text.GetComponent<TextFx.TextFxUGUI>().AnimationManager.PlayAnimation(0f, 0);
         async1.allowSceneActivation = true ;
     }
     

@@ -140,7 +140,7 @@ public class canvas_handler : MonoBehaviour {
 		if (PlayerPrefs.GetInt ("Stop Popup", 0) == 0) {
 			Rate_us_popup ();
 		}else if(PlayerPrefs.GetInt ("Stop Popup", 0) == 1 && mission_no == 19){
-			Rate_us_popup_panel.transform.GetChild (1).transform.GetChild (1).gameObject.SetActive (false);
+			Rate_us_popup_panel.transform.GetChild (1).GetChild (1).gameObject.SetActive (false);
 			Rate_us_popup_yes();
 		}
 	}
@@ -185,7 +185,7 @@ public class canvas_handler : MonoBehaviour {
 	/// time to show before the player can skip.
 	/// </summary>
 	public void Mission_Assign_panel(int i){
-		mission_Assign_panel.transform.GetChild (0).transform.GetChild (1).gameObject.SetActive (false);
+		mission_Assign_panel.transform.GetChild (0).GetChild (1).gameObject.SetActive (false);
 		mission_Assign_panel.SetActive (true);
 		Mission_description (i);
 		mission_no = i;
@@ -196,7 +196,7 @@ public class canvas_handler : MonoBehaviour {
 		AdmobManager.instance.RequestBanner (AdSize.MediumRectangle, AdPosition.TopLeft);
 	}
 	void Go_btn_on(){
-		mission_Assign_panel.transform.GetChild (0).transform.GetChild (1).gameObject.SetActive (true);
+		mission_Assign_panel.transform.GetChild (0).GetChild (1).gameObject.SetActive (true);
 		// Progress is saved only once Go becomes available, so aborting earlier keeps the previous
 		// spawn mission.
 		PlayerPrefs.SetInt ("LastMissionplayed", mission_no);
@@ -440,13 +440,13 @@ public class canvas_handler : MonoBehaviour {
 	}
 	void Quality(){
 		if (PlayerPrefs.GetString ("Quality", "High") == "Low") {
-			MainCamera.transform.GetChild (0).transform.GetChild (0).GetComponent <Camera> ().renderingPath = RenderingPath.Forward;
+			MainCamera.transform.GetChild (0).GetChild (0).GetComponent <Camera> ().renderingPath = RenderingPath.Forward;
 			camera_status.text = "Low";
-			camera_status.GetComponent<Text> ().color = Color.green;
+			camera_status.color = Color.green;
 		} else if (PlayerPrefs.GetString ("Quality", "High") == "High") {
-			MainCamera.transform.GetChild (0).transform.GetChild (0).GetComponent <Camera> ().renderingPath = RenderingPath.DeferredLighting;
+			MainCamera.transform.GetChild (0).GetChild (0).GetComponent <Camera> ().renderingPath = RenderingPath.DeferredLighting;
 			camera_status.text = "High";
-			camera_status.GetComponent<Text> ().color = Color.red;
+			camera_status.color = Color.red;
 		}
 	}
 	void Star_Got(int i){

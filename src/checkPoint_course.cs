@@ -15,7 +15,7 @@ public class checkPoint_course : MonoBehaviour {
 	void OnEnable(){
 		// In missions 2 and 15 every checkpoint becomes visible and hittable again each time it is
 		// enabled.
-		if(transform.root.transform.name == "mission 2 environment" || transform.root.transform.name == "mission 15 environment"){
+		if(transform.root.name == "mission 2 environment" || transform.root.name == "mission 15 environment"){
 			gameObject.GetComponent<MeshRenderer> ().enabled = true;
 			gameObject.GetComponent<BoxCollider> ().enabled = true;
 		}
@@ -27,14 +27,14 @@ public class checkPoint_course : MonoBehaviour {
 	void OnTriggerEnter(Collider col){
 		if (col.tag == "Player_Collider") {
 			checkPointCrossed++;
-			if(transform.root.transform.name == "mission 2 environment" || transform.root.transform.name == "mission 15 environment"){
+			if(transform.root.name == "mission 2 environment" || transform.root.name == "mission 15 environment"){
 				transform.root.GetComponent<Handle_checkPoint>().Active_next ();
 				transform.root.GetComponent<Handle_checkPoint> ().Counter ();
 				// The checkpoint hides without being deactivated, so OnEnable can bring it back
 				// later.
 				gameObject.GetComponent<MeshRenderer> ().enabled = false;
 				gameObject.GetComponent<BoxCollider> ().enabled = false;
-			}else if(transform.root.transform.name == "mission 16 environment"){
+			}else if(transform.root.name == "mission 16 environment"){
 				Balls_creatrot.checkPoint_counter++;
 				transform.root.GetComponent<Balls_creatrot> ().Creat_checkpoint ();
 				transform.root.GetComponent<Balls_creatrot> ().Pickup_Clip_play ();

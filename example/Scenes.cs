@@ -40,7 +40,7 @@ public static class Scenes {
         SceneManager.Register("GamePlay", GamePlay);
     }
 
-    static GameObject O(string name, GameObject parent = null, bool active = true) {
+    static GameObject Add(string name, GameObject parent = null, bool active = true) {
         var go = new GameObject(name);
         if (parent != null) {
             go.transform.SetParent(parent.transform);
@@ -50,23 +50,23 @@ public static class Scenes {
     }
 
     static Text Label(string name, GameObject parent, string text = "") {
-        var label = O(name, parent).AddComponent<Text>();
+        var label = Add(name, parent).AddComponent<Text>();
         label.text = text;
         return label;
     }
 
     static Image Fill(string name, GameObject parent) {
-        var image = O(name, parent).AddComponent<Image>();
+        var image = Add(name, parent).AddComponent<Image>();
         image.fillAmount = 0;
         return image;
     }
 
     static GameObject[] Buttons(GameObject parent, params string[] methods) {
-        return methods.Select(m => O(m, parent)).ToArray();
+        return methods.Select(m => Add(m, parent)).ToArray();
     }
 
     static GameObject[] Stars(GameObject parent) {
-        return new[] { "1 star", "2 stars", "3 stars" }.Select(s => O(s, parent, false)).ToArray();
+        return new[] { "1 star", "2 stars", "3 stars" }.Select(s => Add(s, parent, false)).ToArray();
     }
 
     static void Box(GameObject go, float x, float y, float z) {
@@ -74,37 +74,37 @@ public static class Scenes {
     }
 
     static void Garage() {
-        var canvas = O("Canvas");
+        var canvas = Add("Canvas");
         var m = canvas.AddComponent<Menu_handler>();
-        m.Player = Enumerable.Range(1, 15).Select(i => O("Vehicle " + i, canvas, false)).ToArray();
+        m.Player = Enumerable.Range(1, 15).Select(i => Add("Vehicle " + i, canvas, false)).ToArray();
         m.Loading_Start = Label("Splash", canvas, "Loading...").gameObject;
-        m.Main_menupanel = O("Main menu", canvas);
-        O("MainMenu_to_VehicleSelec", m.Main_menupanel);
-        var sound = O("Sound_Change", m.Main_menupanel);
-        m.Sound_on = O("Sound on", sound);
-        m.Sound_off = O("Sound off", sound);
+        m.Main_menupanel = Add("Main menu", canvas);
+        Add("MainMenu_to_VehicleSelec", m.Main_menupanel);
+        var sound = Add("Sound_Change", m.Main_menupanel);
+        m.Sound_on = Add("Sound on", sound);
+        m.Sound_off = Add("Sound off", sound);
         Buttons(m.Main_menupanel, "RateUs", "More_Games", "Quit");
-        m.vehicle_selection_panel = O("Vehicle selection", canvas, false);
+        m.vehicle_selection_panel = Add("Vehicle selection", canvas, false);
         Buttons(m.vehicle_selection_panel, "Previous", "Next");
-        m.play_btn = O("Play", m.vehicle_selection_panel);
-        m.lock_btn = O("Purchase_vehical", m.vehicle_selection_panel);
+        m.play_btn = Add("Play", m.vehicle_selection_panel);
+        m.lock_btn = Add("Purchase_vehical", m.vehicle_selection_panel);
         m.Price_text = Label("Price", m.lock_btn);
-        O("VehicleSelec_to_MainMenu", m.vehicle_selection_panel);
+        Add("VehicleSelec_to_MainMenu", m.vehicle_selection_panel);
         m.cash_text = Label("Cash", canvas);
         m.not_enough_cash = Label("Not enough cash", canvas, "Not enough cash").gameObject;
-        m.Quit_Panel = O("Quit panel", canvas, false);
+        m.Quit_Panel = Add("Quit panel", canvas, false);
         Buttons(m.Quit_Panel, "Quit_Yes", "Quit");
-        m.loading_Bar = O("Loading bar", canvas);
+        m.loading_Bar = Add("Loading bar", canvas);
         m.fillingBar = Fill("Bar", m.loading_Bar);
         m.fillingBar2 = Fill("Bar glow", m.loading_Bar);
         m.FillPercent = Label("Percent", m.loading_Bar);
-        m.ins_text = O("Hint", canvas);
+        m.ins_text = Add("Hint", canvas);
         m.ins_text.AddComponent<TextFxUGUI>();
-        m.Camera_obj = O("Main Camera");
+        m.Camera_obj = Add("Main Camera");
         m.Camera_obj.tag = "MainCamera";
         m.Camera_obj.AddComponent<AudioSource>();
         m.Click = new AudioClip("click");
-        O("IAS_Manager").AddComponent<IAS_Manager>();
+        Add("IAS_Manager").AddComponent<IAS_Manager>();
     }
 
     /// <summary>Mission markers stand on a circle, so a straight drive between two passes no other.</summary>
@@ -114,66 +114,66 @@ public static class Scenes {
     }
 
     static void GamePlay() {
-        var canvas = O("Canvas");
+        var canvas = Add("Canvas");
         var c = canvas.AddComponent<canvas_handler>();
-        var hud = c.GamePlay = O("GamePlay", canvas);
+        var hud = c.GamePlay = Add("GamePlay", canvas);
         c.speed_text = Label("Speed", hud);
         Buttons(hud, "Pause_Resume", "ResetCar", "respawn_for_FallingInWater");
         var ui = new Hud {
-            distance = O("Distance", hud, false),
-            maxDistance = O("Max distance", hud, false),
-            bar = O("Bar", hud, false),
-            instruction = O("Instruction", hud, false),
-            counter = O("Checkpoints", hud, false),
-            lights = O("Road lights")
+            distance = Add("Distance", hud, false),
+            maxDistance = Add("Max distance", hud, false),
+            bar = Add("Bar", hud, false),
+            instruction = Add("Instruction", hud, false),
+            counter = Add("Checkpoints", hud, false),
+            lights = Add("Road lights")
         };
         Label("Value", ui.distance);
         Label("Value", ui.maxDistance);
         Label("Label", ui.maxDistance);
         Fill("Fill", ui.bar);
-        O("Text", ui.instruction).AddComponent<TextFxUGUI>();
+        Add("Text", ui.instruction).AddComponent<TextFxUGUI>();
         Label("Value", ui.counter);
         Label("Label", ui.counter);
-        c.minimap = O("Minimap", canvas);
-        c.Car_customize_btn = O("Car_customize", canvas);
-        c.mission_Assign_panel = O("Briefing", canvas, false);
-        var box = O("Briefing box", c.mission_Assign_panel);
+        c.minimap = Add("Minimap", canvas);
+        c.Car_customize_btn = Add("Car_customize", canvas);
+        c.mission_Assign_panel = Add("Briefing", canvas, false);
+        var box = Add("Briefing box", c.mission_Assign_panel);
         Buttons(box, "Abort", "Go");
         c.mission_no_text = Label("Mission", box);
-        c.Mission_des_text = O("Description", box).AddComponent<TextFxUGUI>();
+        c.Mission_des_text = Add("Description", box).AddComponent<TextFxUGUI>();
         c.stars_MAssign = Stars(box);
-        c.M_complete_Panel = O("Mission complete", canvas, false);
+        c.M_complete_Panel = Add("Mission complete", canvas, false);
         c.stars = Stars(c.M_complete_Panel);
         c.cash_on_MC = Label("Won", c.M_complete_Panel);
-        O("Continue", c.M_complete_Panel);
-        c.M_failed_Panel = O("Mission failed", canvas, false);
+        Add("Continue", c.M_complete_Panel);
+        c.M_failed_Panel = Add("Mission failed", canvas, false);
         Buttons(c.M_failed_Panel, "Continue", "Restart_Mission");
-        c.Pause_Panel = O("Pause", canvas, false);
-        O("Pause_Resume", c.Pause_Panel);
-        c.respawn_for_pausebtn = O("respawn_for_Pause", c.Pause_Panel);
-        c.camera_status = Label("Quality", O("Check_Camera", c.Pause_Panel));
-        O("Back_to_Garage", c.Pause_Panel);
-        c.Quit_Panel = O("Quit panel", canvas, false);
+        c.Pause_Panel = Add("Pause", canvas, false);
+        Add("Pause_Resume", c.Pause_Panel);
+        c.respawn_for_pausebtn = Add("respawn_for_Pause", c.Pause_Panel);
+        c.camera_status = Label("Quality", Add("Check_Camera", c.Pause_Panel));
+        Add("Back_to_Garage", c.Pause_Panel);
+        c.Quit_Panel = Add("Quit panel", canvas, false);
         Buttons(c.Quit_Panel, "Quit_Yes", "Quit");
-        c.Rate_us_popup_panel = O("Rate us", canvas);
-        Buttons(O("Ask", c.Rate_us_popup_panel), "Rate_us_popup_yes", "Rate_us_popup_NoThanks");
-        Buttons(O("Rate", c.Rate_us_popup_panel), "RateUs", "close_Rate_us_popup");
-        c.loading_advert_panel = O("Loading ad", canvas, false);
-        c.blackScreen = O("Black screen", canvas, false);
-        c.FuelEndPanel = O("Fuel end", canvas, false);
+        c.Rate_us_popup_panel = Add("Rate us", canvas);
+        Buttons(Add("Ask", c.Rate_us_popup_panel), "Rate_us_popup_yes", "Rate_us_popup_NoThanks");
+        Buttons(Add("Rate", c.Rate_us_popup_panel), "RateUs", "close_Rate_us_popup");
+        c.loading_advert_panel = Add("Loading ad", canvas, false);
+        c.blackScreen = Add("Black screen", canvas, false);
+        c.FuelEndPanel = Add("Fuel end", canvas, false);
 
-        var camera = O("Main Camera");
+        var camera = Add("Main Camera");
         camera.tag = "MainCamera";
         camera.AddComponent<RCC_Camera>();
         camera.AddComponent<AudioSource>();
-        O("Camera", O("Pivot", camera)).AddComponent<Camera>();
-        c.Arrow = O("Arrow", null, false);
+        Add("Camera", Add("Pivot", camera)).AddComponent<Camera>();
+        c.Arrow = Add("Arrow", null, false);
         c.Arrow.AddComponent<LookatTarget>();
-        c.position_to_creat = O("Spawn point").transform;
+        c.position_to_creat = Add("Spawn point").transform;
         c.Player_to_creat = Enumerable.Range(1, 15).Select(i => Car("Car " + i)).ToArray();
-        c.M_AssignObj_Parent = O("Mission markers");
+        c.M_AssignObj_Parent = Add("Mission markers");
         c.M_Assign_obj = Enumerable.Range(1, 20).Select(n => {
-            var marker = O("mission " + n, c.M_AssignObj_Parent);
+            var marker = Add("mission " + n, c.M_AssignObj_Parent);
             marker.transform.position = Marker(n);
             marker.AddComponent<mission_assign>().mission_Assign_no = n - 1;
             Box(marker, 8, 4, 8);
@@ -185,7 +185,7 @@ public static class Scenes {
         c.MAssign_sound = new AudioClip("mission assign");
         c.btn_click = new AudioClip("click");
         c.Mission_description_string = Descriptions;
-        O("IAS_Manager").AddComponent<IAS_Manager>();
+        Add("IAS_Manager").AddComponent<IAS_Manager>();
     }
 
     /// <summary>The shared mission UI and road lights that each Distance_calculator is given.</summary>
@@ -210,10 +210,10 @@ public static class Scenes {
     }
 
     static GameObject Car(string name) {
-        var car = O(name);
+        var car = Add(name);
         car.AddComponent<RCC_CarControllerV3>();
         car.AddComponent<Rigidbody>();
-        var body = O("Player collider", car);
+        var body = Add("Player collider", car);
         body.tag = "Player_Collider";
         Box(body, 2, 1.5f, 4);
         return Engine.Prefab(car);
@@ -224,10 +224,10 @@ public static class Scenes {
     /// away from the circle of markers.
     /// </summary>
     static GameObject Environment(int n, Hud ui) {
-        var env = O("mission " + n + " environment", null, false);
+        var env = Add("mission " + n + " environment", null, false);
         var outward = Marker(n) / 600;
         GameObject Part(string name, float ahead, float side = 0, GameObject parent = null) {
-            var part = O(name, parent ?? env);
+            var part = Add(name, parent ?? env);
             part.transform.position = Marker(n) + outward * ahead + new Vector3(outward.z, 0, -outward.x) * side;
             return part;
         }
@@ -247,7 +247,7 @@ public static class Scenes {
                 opponent.AddComponent<SWS.splineMove>().enabled = false;
             }
             for (var i = 1; i <= children; i++) {
-                O(i < children ? "part " + i : "lights", opponent);
+                Add(i < children ? "part " + i : "lights", opponent);
             }
             return opponent;
         }
@@ -297,7 +297,7 @@ public static class Scenes {
                 break;
             case 16:
                 var balls = env.AddComponent<Balls_creatrot>();
-                balls.Ball = Checkpoint(Engine.Prefab(O("ball")), 4);
+                balls.Ball = Checkpoint(Engine.Prefab(Add("ball")), 4);
                 balls.points = Enumerable.Range(1, 5).Select(k => Part("point " + k, 20 * k, k % 2 == 0 ? 8 : -8).transform).ToArray();
                 balls.Pickup_Clip = new AudioClip("pickup");
                 break;
@@ -311,9 +311,9 @@ public static class Scenes {
                 heli.transform.position += outward * 75;
                 heli.tag = Target;
                 var rotate = heli.AddComponent<Heli_rotate>();
-                rotate.main_rotor = O("main rotor", heli);
-                rotate.back_rotor = O("tail rotor", heli);
-                var wreck = Engine.Prefab(O("wreck"));
+                rotate.main_rotor = Add("main rotor", heli);
+                rotate.back_rotor = Add("tail rotor", heli);
+                var wreck = Engine.Prefab(Add("wreck"));
                 wreck.AddComponent<Rigidbody>();
                 Finish("heli body", 100, 0, heli).GetComponent<Mission_handler>().Destroyed_heli = wreck;
                 break;

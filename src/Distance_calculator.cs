@@ -103,7 +103,7 @@ public class Distance_calculator : MonoBehaviour
             }
             else if(Mission_no == 10)
             {
-                Behave_For_M10();
+                Behave_for_M10();
             }
             else if(Mission_no == 13)
             {
@@ -465,7 +465,7 @@ public class Distance_calculator : MonoBehaviour
             }
         }
     }
-    void Behave_For_M10()
+    void Behave_for_M10()
     {
         // In mission 10 the player must stay within 20 units to fill the bar; drifting past 150
         // units fails the mission.
